@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[System.Serializable()]
+public class KillParticles : MonoBehaviour
+{
+	private ParticleSystem ps;
+
+	public virtual void Start ()
+	{
+		ps = (ParticleSystem)GetComponent (typeof(ParticleSystem));
+	}
+
+	public virtual void Update ()
+	{
+		// The null check skips objects without a ParticleSystem, which are never destroyed.
+		if (ps && !ps.IsAlive ()) {
+			Destroy (gameObject);
+		}
+	}
+}
