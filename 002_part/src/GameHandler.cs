@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GALBENO.BHPlugins;
+using BH.BHPlugins;
 
 /// <summary>
 /// Central game state and analytics reporting; other scripts reach it through GameHelper by the

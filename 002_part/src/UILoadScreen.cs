@@ -8,7 +8,7 @@ public class UILoadScreen : MonoBehaviour
 {
 
 	private bool m_MouseDown = false;
-	private string URL_ROOT = "https://updates.example/updates/";
+	public string URL_ROOT = "https://updates.example/updates/";
 	private string imagePath;
 	private IDictionary versionInfo;
 	private int currentVersion;
