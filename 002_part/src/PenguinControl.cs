@@ -555,11 +555,11 @@ public class PenguinControl : MonoBehaviour{
 
 			// achievements
 			int penguinsKilled = 0;
-			// This count is read and incremented but never saved back.
 			if (PlayerPrefs.HasKey( "SavedPenguins" )) {
 				penguinsKilled = PlayerPrefs.GetInt( "SavedPenguins" );
 			}
 			penguinsKilled++;
+			PlayerPrefs.SetInt( "SavedPenguins", penguinsKilled );
 
 			GameHandler gh = GameHelper.GetGameHandlerClass();
 			// Assumes a GameHandler exists; a null here would throw.

@@ -48,6 +48,7 @@ public class UIGameScreen : MonoBehaviour
 		GameObject camera = GameObject.FindGameObjectWithTag("MainCamera");
 		// Update bails out every frame if no main camera was found here.
 		m_Camera = camera.camera;
+		m_GameHandler = GameHelper.GetGameHandlerClass();
 
 		PlayGameSong();
 		GameStart();
