@@ -337,7 +337,8 @@ public static class Scenes
 		GameObject aimer = Go("SpriteAimer", root);
 		aimer.AddComponent<CounterRotate>();
 		GameObject sprite = Go("Sprite", aimer);
-		Box(sprite, new Vector3(0, 0.6f, 0), new Vector3(0.6f, 1.2f, 0.6f), false);
+		// The sprite's box holds the penguin's other colliders, so that a tap reaches it first.
+		Box(sprite, new Vector3(0, 0.7f, 0), new Vector3(1, 1.4f, 1), false);
 		Tk2d(sprite, MovementNames);
 		sprite.AddComponent<LockCoordinates>();
 		GameObject jump = Go("Jump", root);
