@@ -33,7 +33,7 @@ public class GameTests
 		Assert.Single(Penguins());
 		Assert.EndsWith("Walk", Clip(Penguins()[0]));
 		string score = Game.Find<ScoreHandler>().m_ScoreText.text;
-		game.Run("wait 2");
+		game.Run("wait 1.6");
 		Assert.Equal(2, Penguins().Length);
 		Assert.True(int.Parse(Game.Find<ScoreHandler>().m_ScoreText.text) > int.Parse(score));
 	}
