@@ -249,4 +249,27 @@ public class GameTests
 		Assert.EndsWith("Walk", Clip(penguin));
 		Assert.Equal(1, PlayerPrefs.GetInt("SavedPenguins"));
 	}
+
+	[Fact]
+	public void PenguinsThatMeetTurnAbout()
+	{
+		Game game = Game.Playing();
+		PenguinSpawner spawner = Game.Find<PenguinSpawner>();
+		PenguinControl a = ((GameObject)Object.Instantiate(spawner.m_PenguinRockHopperPrefab, new Vector3(-2, 0, 0), Quaternion.identity)).GetComponent<PenguinControl>();
+		PenguinControl b = ((GameObject)Object.Instantiate(spawner.m_PenguinMacaroniPrefab, new Vector3(2, 0, 0), Quaternion.identity)).GetComponent<PenguinControl>();
+		game.Run("wait 0.02");
+		a.WalkAnimation();
+		b.WalkAnimation();
+		bool turned = false;
+		// About one meeting in ten is let pass, so they meet up to three times.
+		for (int i = 0; i < 3 && !turned; i++) {
+			game.Run("wait 1.1");
+			float before = a.transform.eulerAngles.y + b.transform.eulerAngles.y;
+			b.transform.position = a.transform.position + new Vector3(0.5f, 0, 0);
+			game.Run("wait 0.04");
+			turned = System.Math.Abs(a.transform.eulerAngles.y + b.transform.eulerAngles.y - before) > 1;
+			b.transform.position = new Vector3(2, 0, 0);
+		}
+		Assert.True(turned);
+	}
 }
