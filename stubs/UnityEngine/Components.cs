@@ -54,11 +54,11 @@ namespace UnityEngine
 		public string clip;
 		/// <summary>Clip names with their lengths in seconds.</summary>
 		public Dictionary<string, float> clips = new Dictionary<string, float>();
-		double m_Started;
+		double m_PlayedAt;
 
 		/// <summary>The clip played last, playing or not.</summary>
 		public string lastPlayed { get; private set; }
-		public bool isPlaying { get { return lastPlayed != null && Engine.s_Time - m_Started < clips[lastPlayed]; } }
+		public bool isPlaying { get { return lastPlayed != null && Engine.s_Time - m_PlayedAt < clips[lastPlayed]; } }
 
 		public void AddClip(string name, float length)
 		{
@@ -74,7 +74,7 @@ namespace UnityEngine
 				return;
 			}
 			lastPlayed = name;
-			m_Started = Engine.s_Time;
+			m_PlayedAt = Engine.s_Time;
 		}
 	}
 
@@ -90,15 +90,15 @@ namespace UnityEngine
 		public float volume = 1;
 		public float pitch = 1;
 		AudioClip m_Playing;
-		double m_Started;
+		double m_PlayedAt;
 
 		// Sound runs on real time, whatever the time scale.
-		public bool isPlaying { get { return m_Playing != null && (Engine.s_RealTime - m_Started) * pitch < m_Playing.length; } }
+		public bool isPlaying { get { return m_Playing != null && (Engine.s_RealTime - m_PlayedAt) * pitch < m_Playing.length; } }
 
 		public void Play()
 		{
 			m_Playing = clip;
-			m_Started = Engine.s_RealTime;
+			m_PlayedAt = Engine.s_RealTime;
 		}
 	}
 
@@ -106,16 +106,16 @@ namespace UnityEngine
 	{
 		public float duration = 1;
 		public bool playOnAwake = true;
-		double m_Started = Engine.s_Time;
+		double m_PlayedAt = Engine.s_Time;
 		bool m_Played;
 
 		public void Play()
 		{
 			m_Played = true;
-			m_Started = Engine.s_Time;
+			m_PlayedAt = Engine.s_Time;
 		}
 
-		public bool IsAlive() { return (m_Played || playOnAwake) && Engine.s_Time - m_Started < duration; }
+		public bool IsAlive() { return (m_Played || playOnAwake) && Engine.s_Time - m_PlayedAt < duration; }
 	}
 
 	public class Renderer : Component

@@ -352,7 +352,7 @@ namespace UnityEngine
 					continue;
 				}
 				foreach (FieldInfo f in pair.Key.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) {
-					if (!f.IsNotSerialized && !f.IsInitOnly) { f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map)); }
+					if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly) { f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map)); }
 				}
 			}
 			return original is GameObject ? copy : map[original];
