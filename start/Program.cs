@@ -125,15 +125,7 @@ public class Commands
 			Console.WriteLine("No active object \"" + name + "\" with a collider.");
 			return null;
 		}
-		return Camera.main.WorldToScreenPoint(Center(c));
-	}
-
-	static Vector3 Center(Collider c)
-	{
-		BoxCollider box = c as BoxCollider;
-		CharacterController cc = c as CharacterController;
-		Vector3 offset = box != null ? Vector3.Scale(c.transform.lossyScale, box.center) : cc != null ? cc.center : Vector3.zero;
-		return c.transform.position + offset;
+		return Camera.main.WorldToScreenPoint(c.worldCenter);
 	}
 
 	// The renderer's stand-in: every active object, indented by hierarchy, with what a player
@@ -189,7 +181,7 @@ public class Commands
 			case Camera camera:
 				return string.Format(CultureInfo.InvariantCulture, "camera rect ({0:F2}, {1:F2}, {2:F2}, {3:F2})", camera.rect.x, camera.rect.y, camera.rect.width, camera.rect.height);
 			case Collider collider when Camera.main != null && !(collider is MeshCollider):
-				Vector3 p = Camera.main.WorldToScreenPoint(Center(collider));
+				Vector3 p = Camera.main.WorldToScreenPoint(collider.worldCenter);
 				return string.Format(CultureInfo.InvariantCulture, "{0}at screen ({1:F0}, {2:F0})", collider.isTrigger ? "trigger " : "", p.x, p.y);
 			case MeshCollider mesh:
 				return "mesh collider " + (mesh.sharedMesh == null ? "none" : mesh.sharedMesh.name);

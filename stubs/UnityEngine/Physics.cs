@@ -21,6 +21,16 @@ namespace UnityEngine
 			return false;
 		}
 
+		/// <summary>The middle of the collider's box in the world, or its position where it has no shape.</summary>
+		public Vector3 worldCenter
+		{
+			get
+			{
+				Vector3 min, max;
+				return Bounds(out min, out max) ? (min + max) / 2 : transform.position;
+			}
+		}
+
 		// The nearest Rigidbody or CharacterController at or above this collider.
 		internal Component Body
 		{
