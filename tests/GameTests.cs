@@ -36,6 +36,13 @@ public class GameTests
 		game.Run("wait 1.6");
 		Assert.Equal(2, Penguins().Length);
 		Assert.True(int.Parse(Game.Find<ScoreHandler>().m_ScoreText.text) > int.Parse(score));
+
+		// About one penguin in four is smaller.
+		PenguinSpawner spawner = Game.Find<PenguinSpawner>();
+		for (int i = 0; i < 40; i++) { Object.Instantiate(spawner.m_PenguinRockHopperPrefab, new Vector3(0, 0, 0), Quaternion.identity); }
+		game.Run("wait 0.02");
+		Assert.Contains(new Vector3(0.75f, 0.75f, 0.75f), Penguins().Select(p => p.transform.localScale));
+		Assert.Contains(Vector3.one, Penguins().Select(p => p.transform.localScale));
 	}
 
 	[Fact]
@@ -69,6 +76,22 @@ public class GameTests
 		Assert.True(next.WaitFor(() => Tipping() != null, 10));
 		next.Run(Tap(Tipping().transform));
 		Assert.Equal(2, PlayerPrefs.GetInt("SavedPenguins"));
+
+		// Rescued and tipped again within the second, it still has a whole second from the new tip.
+		penguin = ((GameObject)Object.Instantiate(Game.Find<PenguinSpawner>().m_PenguinRockHopperPrefab, new Vector3(2, 0, -2), Quaternion.identity)).GetComponent<PenguinControl>();
+		next.Run("wait 0.02");
+		penguin.WalkAnimation();
+		penguin.m_PenguinJumpObject.animation.AddClip("Jump", 0.2f);
+		Collider edge = GameObject.FindGameObjectWithTag("Edge").collider;
+		penguin.SendMessage("OnTriggerEnter", edge);
+		next.Run("wait 0.1");
+		penguin.SendMessage("OnPenguinClicked");
+		next.Run("wait 0.3");
+		penguin.SendMessage("OnTriggerEnter", edge);
+		next.Run("wait 0.7");
+		Assert.EndsWith("Tip", Clip(penguin));
+		next.Run("wait 0.4");
+		Assert.EndsWith("Fall", Clip(penguin));
 	}
 
 	[Fact]
@@ -87,20 +110,41 @@ public class GameTests
 		Assert.True(Active("SplashAudio(Clone)"));
 		Assert.False(Active("Life0"));
 		Assert.True(Active("Death0"));
+
+		// With no splash sound set, the dive still costs a life.
+		Assert.True(game.WaitFor(() => Tipping() != null, 10));
+		penguin = Tipping();
+		penguin.m_SplashAudioPrefab = null;
+		game.Run("wait 1.8");
+		Assert.True(penguin == null);
+		Assert.True(Active("Death1"));
+	}
+
+	// A box that falls from below the floe into the sea.
+	static GameObject Crate()
+	{
+		GameObject crate = new GameObject("Crate");
+		crate.AddComponent<BoxCollider>();
+		crate.AddComponent<Rigidbody>();
+		crate.transform.position = new Vector3(0, -8, 0);
+		return crate;
 	}
 
 	[Fact]
 	public void AnythingFallingIntoTheSeaCostsALife()
 	{
 		Game game = Game.Playing();
-		GameObject crate = new GameObject("Crate");
-		crate.AddComponent<BoxCollider>();
-		crate.AddComponent<Rigidbody>();
-		crate.transform.position = new Vector3(0, -8, 0);
+		GameObject crate = Crate();
 		game.Run("wait 0.1");
 		Assert.True(crate == null);
 		Assert.True(Active("Splash(Clone)"));
 		Assert.True(Active("Death0"));
+
+		// With no splash sound set, it still costs a life.
+		Game.Find<DeathPlane>().m_SplashAudioPrefab = null;
+		Crate();
+		game.Run("wait 0.1");
+		Assert.True(Active("Death1"));
 	}
 
 	[Fact]

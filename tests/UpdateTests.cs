@@ -43,6 +43,12 @@ public class UpdateTests
 		next.Run("wait 0.1");
 		Assert.NotNull(GameObject.Find("StartScreen(Clone)"));
 		Assert.Equal(2560, SavedImageWidth(next));
+
+		// Held in the other landscape orientation, the short side still sets the scale.
+		Game right = new Game("--updates", server);
+		Screen.orientation = ScreenOrientation.LandscapeRight;
+		right.Run("wait 0.1");
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("more_apps_scale"));
 	}
 
 	[Fact]
@@ -73,6 +79,19 @@ public class UpdateTests
 		game.Run("tap MoreApps", "wait 0.1");
 		Assert.Contains("GUI: Loading", game.Run("key Escape"));
 		game.Run("wait 0.1");
+		Assert.NotNull(GameObject.Find("StartScreen(Clone)"));
+
+		// On a screen as large as the inner rectangle, the image is drawn at the links' scale 1.
+		Game large = new Game("--updates", Server(Game.NewFolder(), 2560));
+		large.Run("resize 1536 1536", "wait 0.1", "tap MoreApps", "wait 0.1");
+		Assert.Equal(new Vector3(2560, 2560, 1), Game.Find<UIMoreAppsScreen>().m_Texture.transform.localScale);
+
+		// With no links ever saved, a tap opens nothing and Escape still goes back.
+		Game offline = new Game("--offline");
+		offline.Run("wait 4.4");
+		Application.LoadLevel("More Apps Scene");
+		Assert.DoesNotContain("Exception", offline.Run("wait 0.1", "tap 100 100"));
+		offline.Run("key Escape", "wait 0.1");
 		Assert.NotNull(GameObject.Find("StartScreen(Clone)"));
 	}
 }

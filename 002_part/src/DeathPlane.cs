@@ -48,7 +48,7 @@ public class DeathPlane : MonoBehaviour {
 			GameObject instObj = (GameObject)Instantiate(m_SplashPrefab, splashPos, m_SplashPrefab.transform.localRotation);
 			
 			// create splash audio
-			Instantiate(m_SplashAudioPrefab, splashPos, Quaternion.identity);
+			if (m_SplashAudioPrefab != null) { Instantiate(m_SplashAudioPrefab, splashPos, Quaternion.identity); }
 			
 			// set the splash parent object
 			if (instObj != null && m_ParentObject != null)

@@ -111,6 +111,7 @@ public class PenguinControl : MonoBehaviour{
 		if (chanceOfScaleChange < 0.25f) {
 			m_Speed *= 1.4f;
 			m_Scale *= 0.75f;
+			transform.localScale *= m_Scale;
 		}
 
 		if (m_PenguinSprite != null) {
@@ -374,7 +375,7 @@ public class PenguinControl : MonoBehaviour{
 		}
 		yield return new WaitForSeconds( 1.0f );
 
-		if( m_MovementStopped == false || m_Tipping == false || m_MovementFalling == true) {
+		if( m_MovementStopped == false || m_Tipping == false || m_MovementFalling == true || m_TippingID != key) {
 			yield break;
 		}
 
@@ -428,7 +429,7 @@ public class PenguinControl : MonoBehaviour{
 
 		if (m_SplashPrefab != null) {
 			GameObject splash = Instantiate( m_SplashPrefab, splashPosition, m_SplashPrefab.transform.localRotation ) as GameObject;
-			Instantiate( m_SplashAudioPrefab, splashPosition, Quaternion.identity );
+			if (m_SplashAudioPrefab != null) { Instantiate( m_SplashAudioPrefab, splashPosition, Quaternion.identity ); }
 			if (splash != null) {
 				splash.transform.parent = penguinContainer.transform.parent;
 				splash.transform.localPosition = new Vector3( splash.transform.localPosition.x, 0, splash.transform.localPosition.z );

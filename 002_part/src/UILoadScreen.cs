@@ -62,7 +62,7 @@ public class UILoadScreen : MonoBehaviour
 			//The Scalar can't scale the DPI, assume it at 160 and scale to width or height - whichever is smaller
 			versionInfo.Remove("coin_multiplier");
 			int screenMeasure;
-			if(Screen.orientation == ScreenOrientation.LandscapeLeft){
+			if(Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeRight){
 				screenMeasure = Screen.height;
 			}else{
 				screenMeasure = Screen.width;

@@ -27,7 +27,7 @@ public class UIMoreAppsScreen : MonoBehaviour {
 		System.GC.Collect();
 		
 		float scale = PlayerPrefs.GetFloat( "more_apps_scale" );
-		scale = Mathf.Min( scale, 0.75f );
+		scale = Mathf.Min( scale, 1f );
 		
 		Vector3 vectorScale = 	new Vector3( moreAppsTexture.width * scale,
 										 	moreAppsTexture.height * scale,
@@ -45,7 +45,7 @@ public class UIMoreAppsScreen : MonoBehaviour {
 	}
 	
 	void Update () {
-		if( Input.GetMouseButtonUp(0) && !isLoading ) {
+		if( Input.GetMouseButtonUp(0) && !isLoading && links != null ) {
 			Rect rect = new Rect();
 			foreach( IDictionary link in links ) {
 				// Rects are in screen pixels with a bottom-left origin, matching

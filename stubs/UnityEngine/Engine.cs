@@ -69,6 +69,7 @@ namespace UnityEngine
 			Time.deltaTime = 0;
 			Screen.width = 1024;
 			Screen.height = 768;
+			Screen.orientation = ScreenOrientation.LandscapeLeft;
 			Input.Clear();
 			PlayerPrefs.s_Values = null;
 			EtceteraAndroidManager.Reset();
@@ -444,13 +445,13 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ScreenOrientation { Portrait, LandscapeLeft }
+	public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight }
 
 	public static class Screen
 	{
 		public static int width { get; set; }
 		public static int height { get; set; }
-		public static ScreenOrientation orientation { get { return ScreenOrientation.LandscapeLeft; } }
+		public static ScreenOrientation orientation { get; set; }
 	}
 
 	public static class Application
