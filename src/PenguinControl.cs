@@ -555,12 +555,12 @@ public class PenguinControl : MonoBehaviour{
 			m_Tipping = false;
 
 			// achievements
-			int penguinsKilled = 0;
+			int penguinsSaved = 0;
 			if (PlayerPrefs.HasKey( "SavedPenguins" )) {
-				penguinsKilled = PlayerPrefs.GetInt( "SavedPenguins" );
+				penguinsSaved = PlayerPrefs.GetInt( "SavedPenguins" );
 			}
-			penguinsKilled++;
-			PlayerPrefs.SetInt( "SavedPenguins", penguinsKilled );
+			penguinsSaved++;
+			PlayerPrefs.SetInt( "SavedPenguins", penguinsSaved );
 
 			GameHandler gh = GameHelper.GetGameHandlerClass();
 			// Assumes a GameHandler exists; a null here would throw.

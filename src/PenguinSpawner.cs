@@ -75,20 +75,20 @@ public class PenguinSpawner : MonoBehaviour
         position.y += 5.0f;
 
         // Yields 0 to 3, an index into both corner and animation arrays, whose orders must match.
-        int number = Random.Range(0, 4);
+        int cornerIndex = Random.Range(0, 4);
 
         GameObject[] corners = { m_SpawnTopLeft, m_SpawnTopRight, m_SpawnBottomLeft, m_SpawnBottomRight };
         string[] animNames = { "Top-Left-Spawn", "Top-Right-Spawn", "Bottom-Left-Spawn", "Bottom-Right-Spawn" };
 
         // Spawn the penguin in a corner
         GameObject newPenguin = (GameObject)Instantiate(penguin, position, Quaternion.identity);
-        GameObject corner = corners[number];
+        GameObject corner = corners[cornerIndex];
         // Parenting to the corner lets the corner-specific spawn animation move the penguin
         // relative to that corner.
         newPenguin.transform.parent = corner.transform;
         m_Penguins.Add(newPenguin);
 
-        newPenguin.animation.Play(animNames[number]);
+        newPenguin.animation.Play(animNames[cornerIndex]);
 
         StartCoroutine("EndSpawn", newPenguin);
     }

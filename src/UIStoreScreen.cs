@@ -49,8 +49,8 @@ public class UIStoreScreen : MonoBehaviour {
 	void UISwitch()
 	{
 		// Both overlays default to hidden, so READY turns both off.
-		bool show = false;
-		bool show2 = false;
+		bool showUnavailable = false;
+		bool showPending = false;
 		
 		
 		if(m_StoreState == (int)StoreStates.READY )
@@ -61,18 +61,18 @@ public class UIStoreScreen : MonoBehaviour {
 		{
 						
 			TurnOffButtons();
-			show = true;
-			show2 = false;
+			showUnavailable = true;
+			showPending = false;
 
 		}
 		else if (m_StoreState == (int)StoreStates.PENDING)
 		{
 			TurnOffButtons();
-			show = false;
-			show2 = true;
+			showUnavailable = false;
+			showPending = true;
 		}
-		NGUITools.SetActive(m_StoreUnavailable,show);
-		NGUITools.SetActive(m_StorePurchasePending,show2);
+		NGUITools.SetActive(m_StoreUnavailable,showUnavailable);
+		NGUITools.SetActive(m_StorePurchasePending,showPending);
 	}
 	
 	void TurnOffButtons()
