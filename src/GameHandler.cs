@@ -38,13 +38,11 @@ public class GameHandler : MonoBehaviour {
 		runs++;
 		PlayerPrefs.SetInt( "Runs", runs );
 		if ( runs <= 1  ) {
-			Dictionary<string, string> firstRunParams;
-			firstRunParams = new Dictionary<string, string>( ) ;
+			Dictionary<string, string> firstRunParams = new Dictionary<string, string>( );
 			firstRunParams.Add( "device", SystemInfo.deviceModel );
 			BHAnalyticsBinding.UserLogEvent("DeviceFirstRun", firstRunParams );
 		}
-		Dictionary<string, string> usageParams;
-		usageParams = new Dictionary<string, string>( ) ;
+		Dictionary<string, string> usageParams = new Dictionary<string, string>( );
 		usageParams.Add( "device", SystemInfo.deviceModel );
 		usageParams.Add( "executions", "" + runs );
 		BHAnalyticsBinding.UserLogEvent("Device", usageParams );
@@ -73,8 +71,7 @@ public class GameHandler : MonoBehaviour {
 	public void OnApplicationQuit()
     {
         Debug.Log("OnApplicationQuit");
-		Dictionary<string, string> timeParams;
-		timeParams = new Dictionary<string, string>( ) ;
+		Dictionary<string, string> timeParams = new Dictionary<string, string>( );
 		timeParams.Add( "time", "" + Time.time );
 		BHAnalyticsBinding.UserLogEvent("PenguinPartyQuit", timeParams );
         BHAnalyticsBinding.EndSession();
@@ -101,15 +98,13 @@ public class GameHandler : MonoBehaviour {
 	}
 
 	public void FreezePowerupUsed( ) {
-		Dictionary<string, string> freezeParams;
-		freezeParams = new Dictionary<string, string>( ) ;
+		Dictionary<string, string> freezeParams = new Dictionary<string, string>( );
 		freezeParams.Add( "time", "" + m_GameTime );
 		BHAnalyticsBinding.UserLogEvent("FreezePowerup", freezeParams );
 	}
 
 	public void BoatPowerupUsed( ) {
-		Dictionary<string, string> boatParams;
-		boatParams = new Dictionary<string, string>( ) ;
+		Dictionary<string, string> boatParams = new Dictionary<string, string>( );
 		boatParams.Add( "time", "" + m_GameTime );
 		BHAnalyticsBinding.UserLogEvent("BoatPowerup", boatParams );
 	}
@@ -125,8 +120,7 @@ public class GameHandler : MonoBehaviour {
 		m_ScreenWidth = Screen.width;
 		m_ScreenHeight = Screen.height;
 
-		Dictionary<string, string> screenSizeParams;
-		screenSizeParams = new Dictionary<string, string>( ) ;
+		Dictionary<string, string> screenSizeParams = new Dictionary<string, string>( );
 		screenSizeParams.Add( "width", "" + Screen.width );
 		screenSizeParams.Add( "height", "" + Screen.height );
 		BHAnalyticsBinding.UserLogEvent("ScreenSize", screenSizeParams );
@@ -136,11 +130,8 @@ public class GameHandler : MonoBehaviour {
 			Camera c = camera.camera;
 			Vector3 a = new Vector3( -4, 0, -4 );
 			Vector3 b = new Vector3( 4, 0, 4 );
-			Vector3 aScreen;
-			Vector3 bScreen;
-
-			aScreen = c.WorldToScreenPoint( a );
-			bScreen = c.WorldToScreenPoint( b );
+			Vector3 aScreen = c.WorldToScreenPoint( a );
+			Vector3 bScreen = c.WorldToScreenPoint( b );
 
 			// Screen-pixel width of that 8-unit span; e.g. 400 px on a 1024 px-wide screen gives a
 			// scale of 2.56.

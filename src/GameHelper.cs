@@ -6,30 +6,25 @@ using UnityEngine;
 /// </summary>
 public class GameHelper {
 	public static GameObject GetGameHandlerObject() {
-		GameObject go = GameObject.FindGameObjectWithTag("GameHandler");
-		return go;
+		return GameObject.FindGameObjectWithTag("GameHandler");
 	}
 
 	public static GameObject GetUIGameScreenObject() {
 		// This looks up the same "GameHandler" tag, so UIGameScreen must sit on the handler
 		// object.
-		GameObject go = GameObject.FindGameObjectWithTag("GameHandler");
-		return go;
+		return GameObject.FindGameObjectWithTag("GameHandler");
 	}
 
 	public static GameObject GetFacebookHandlerObject() {
-		GameObject go = GameObject.FindGameObjectWithTag("FacebookHandler");
-		return go;
+		return GameObject.FindGameObjectWithTag("FacebookHandler");
 	}
 	
 	public static GameObject GetStoreKitHandlerObject() {
-		GameObject go = GameObject.FindGameObjectWithTag("StoreKitHandler");
-		return go;
+		return GameObject.FindGameObjectWithTag("StoreKitHandler");
 	}
 
 	public static GameObject GetTwitterHandlerObject() {
-		GameObject go = GameObject.FindGameObjectWithTag("TwitterHandler");
-		return go;
+		return GameObject.FindGameObjectWithTag("TwitterHandler");
 	}
 
 	/// <summary>
@@ -41,9 +36,7 @@ public class GameHelper {
 		if (go == null)
 			return null;
 
-		UIHandler uh = go.GetComponent<UIHandler>();
-
-		return uh;
+		return go.GetComponent<UIHandler>();
 	}
 
 	public static UIGameScreen GetUIGameScreenClass() {
@@ -51,9 +44,7 @@ public class GameHelper {
 		if (go == null)
 			return null;
 		
-		UIGameScreen uh = go.GetComponent<UIGameScreen>();
-		
-		return uh;
+		return go.GetComponent<UIGameScreen>();
 	}
 	
 	public static AudioHandler GetAudioHandlerClass() {
@@ -61,9 +52,7 @@ public class GameHelper {
 		if (go == null)
 			return null;
 		
-		AudioHandler ah = go.GetComponent<AudioHandler>();
-		
-		return ah;
+		return go.GetComponent<AudioHandler>();
 	}
 
 
@@ -72,9 +61,7 @@ public class GameHelper {
 		if (go == null)
 			return null;
 		
-		GameHandler gh = go.GetComponent<GameHandler>();
-		
-		return gh;
+		return go.GetComponent<GameHandler>();
 	}
 
 	public static void PostOnFacebook( string post ) {

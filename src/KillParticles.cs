@@ -7,7 +7,7 @@ public class KillParticles : MonoBehaviour
 
 	public virtual void Start ()
 	{
-		ps = (ParticleSystem)GetComponent (typeof(ParticleSystem));
+		ps = GetComponent<ParticleSystem> ();
 	}
 
 	public virtual void Update ()

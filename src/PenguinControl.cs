@@ -270,7 +270,7 @@ public class PenguinControl : MonoBehaviour{
 		m_CurrentMovementState = movementState;
 
 		// This requires m_tk2dSprite to be set; a missing clip name returns -1 and is not played.
-		int animationId = m_tk2dSprite.GetClipIdByName( MovementNames[(int)m_CurrentMovementState] );
+		int animationId = m_tk2dSprite.GetClipIdByName( MovementNames[m_CurrentMovementState] );
 		if (animationId != -1) {
 			m_tk2dSprite.Play( animationId );
 		}
@@ -405,8 +405,7 @@ public class PenguinControl : MonoBehaviour{
 		// destroying it at the end also destroys the penguin.
 		GameObject penguinContainer = new GameObject();
 		if (penguinContainer != null) {
-			Transform myParent = transform.parent;
-			penguinContainer.transform.parent = myParent;
+			penguinContainer.transform.parent = transform.parent;
 			penguinContainer.transform.localPosition = transform.localPosition;
 			penguinContainer.transform.localRotation = transform.localRotation;
 			transform.parent = penguinContainer.transform;

@@ -87,8 +87,7 @@ public class ScoreHandler : MonoBehaviour
 				int score = (int)Mathf.Round(m_Score);
 				// Rounded to a whole number with thousands separators, for example 12345.6 shows
 				// as 12,346.
-				string text = score.ToString("#,##0");
-				m_ScoreText.text = text;
+				m_ScoreText.text = score.ToString("#,##0");
 
 				m_LastScore = m_Score;
 			}
@@ -138,8 +137,7 @@ public class ScoreHandler : MonoBehaviour
 			
 			// Sprite names are zero-padded to two digits, e.g. x03 or x12, so a sprite must exist
 			// for each value 1 to 15.
-			string text = "x" + (m_Multiplier < 10 ? "0" : string.Empty) + m_Multiplier;
-			m_MultiplierSprite.spriteName = text;
+			m_MultiplierSprite.spriteName = "x" + (m_Multiplier < 10 ? "0" : string.Empty) + m_Multiplier;
 		}
 
 		if (m_IsAnimatingOut && !m_MultiplierContainer.animation.isPlaying) {

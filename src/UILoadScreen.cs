@@ -52,8 +52,7 @@ public class UILoadScreen : MonoBehaviour
 		currentVersion = Convert.ToInt32(versionInfo["version"]);
 		versionInfo.Remove("version");
 		
-		int oldVersion = -1;
-		oldVersion = PlayerPrefs.GetInt("more_apps_version");
+		int oldVersion = PlayerPrefs.GetInt("more_apps_version");
 		imagePath = string.Format("{0}/more_apps_image.png",Application.persistentDataPath);
 
 		//Do we need to download an update?

@@ -96,7 +96,6 @@ public class UIReplayScreen : MonoBehaviour
 			uiHandler.ShowTutorial();
 			return;
 		}
-		GameHandler gameHandler = GameHelper.GetGameHandlerClass();
 		uiHandler.ShowGameScreen( );
 	}
 	
@@ -161,9 +160,7 @@ public class UIReplayScreen : MonoBehaviour
 		GameHandler gameHandler = GameHelper.GetGameHandlerClass( );
 		
 		// Mathf.Round rounds halves to the even number, so 12.5 gives 12 and 13.5 gives 14.
-		int score = (int)Mathf.Round( gameHandler.m_GameScore );
-		
-		return score;
+		return (int)Mathf.Round( gameHandler.m_GameScore );
 	}
 	
 	void MakeHighScoreList() // reads the last score value, and adds it to the array of high scores
