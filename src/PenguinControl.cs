@@ -43,7 +43,7 @@ public class PenguinControl : MonoBehaviour{
 	float		m_Scale = 1.0f;
 	public float		m_FallDistance = 0.7f;
 
-	int			m_CurrentMovementState = -1;
+	int			m_CurrentMovementState = (int)MovementStates.UNKNOWN;
 
 	bool		m_ForcedDirection = false;
 	bool		m_FacingCamera = true;
@@ -62,7 +62,7 @@ public class PenguinControl : MonoBehaviour{
 	};
 	/// <summary>
 	/// A state with higher priority blocks a switch to a lower one until m_CurrentMovementState is
-	/// reset to -1.
+	/// reset to UNKNOWN.
 	/// </summary>
 	int[]		MovementPriority = {
 			1, 2, 2, 1, 1,
@@ -261,7 +261,7 @@ public class PenguinControl : MonoBehaviour{
 			return;
 		}
 
-		if (m_CurrentMovementState != -1) {
+		if (m_CurrentMovementState != (int)MovementStates.UNKNOWN) {
 			if (MovementPriority[m_CurrentMovementState] > MovementPriority[movementState]) {
 				return;
 			}
@@ -385,7 +385,7 @@ public class PenguinControl : MonoBehaviour{
 		m_MoveDirection *= m_FallDistance;
 
 		// Reset so the priority check cannot block the fall animation.
-		m_CurrentMovementState = -1;
+		m_CurrentMovementState = (int)MovementStates.UNKNOWN;
 
 		if (m_FacingCamera) {
 			SwitchAnimation( (int)MovementStates.FRONT_FALL );
@@ -503,7 +503,7 @@ public class PenguinControl : MonoBehaviour{
 	public void	WalkAnimation() {
 		m_MovementFrozen = false;
 		m_MovementFalling = false;
-		m_CurrentMovementState = -1;
+		m_CurrentMovementState = (int)MovementStates.UNKNOWN;
 		if (m_FacingCamera) {
 			SwitchAnimation( (int)MovementStates.FRONT_WALK );
 		}
@@ -581,7 +581,7 @@ public class PenguinControl : MonoBehaviour{
 		if (m_MovementStopped == true) {
 			MovementStart();
 			// Reset so walking can replace the tip animation, which has higher priority.
-			m_CurrentMovementState = -1;
+			m_CurrentMovementState = (int)MovementStates.UNKNOWN;
 			if (m_FacingCamera) {
 				SwitchAnimation( (int)MovementStates.FRONT_WALK );
 			}

@@ -23,7 +23,7 @@ public class UIHandler : MonoBehaviour
 	public List<GameObject> m_UIScreenPrefabs;
 
 	private GameObject m_Screen;
-	private int m_CurrentScreen = -1;
+	private int m_CurrentScreen = (int)UI_SCREENS.UNKNOWN;
 
 	void Start()
 	{
