@@ -40,10 +40,10 @@ public class UIViewport : MonoBehaviour
 
 			// Orthographic size shrinks with the viewport height: fullSize 1 and a half-height
 			// rect give size 0.5.
-			float aspect = fullSize * rect.height;
+			float size = fullSize * rect.height;
 
 			if (rect != mCam.rect) mCam.rect = rect;
-			if (mCam.orthographicSize != aspect) mCam.orthographicSize = aspect;
+			if (mCam.orthographicSize != size) mCam.orthographicSize = size;
 		}
 	}
 }
